@@ -15,7 +15,7 @@ namespace UnityEngine
         internal static readonly List<(Object obj, float due)> destroys = new List<(Object, float)>();
         private static HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
 
-        internal static List<GameObject> Active() => objects.Where(o => o.active).ToList();
+        internal static List<GameObject> Active() => objects.Where(o => o.activeSelf).ToList();
 
         /// <summary>Calls a behaviour's method by name, private or public, where it has one.</summary>
         internal static void Call(Component component, string method, params object[] args) =>

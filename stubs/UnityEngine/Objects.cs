@@ -36,7 +36,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool active = true;
+        public bool activeSelf { get; private set; } = true;
         public string tag = "Untagged";
         public Transform transform { get; }
         public GameObject gameObject => this;
@@ -50,13 +50,13 @@ namespace UnityEngine
         }
 
         /// <summary>Host's part: an inactive object (a prefab) has no Awake, Start, Update or physics.</summary>
-        public void SetActive(bool value) => active = value;
+        public void SetActive(bool value) => activeSelf = value;
 
         public T AddComponent<T>() where T : Component, new()
         {
             var component = new T { gameObject = this };
             components.Add(component);
-            if (active)
+            if (activeSelf)
             {
                 Engine.Call(component, "Awake");
             }
@@ -68,7 +68,7 @@ namespace UnityEngine
         public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
 
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
-            Engine.objects.Where(o => o.active && o.tag == tag).ToArray();
+            Engine.objects.Where(o => o.activeSelf && o.tag == tag).ToArray();
     }
 
     public class Component : Object
