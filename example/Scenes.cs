@@ -83,9 +83,10 @@ public static class Scenes
         }
 
         var door = Make("Door", "Door", 0, -5);
-        var doorSprites = door.AddComponent<DoorObject>().doorSprite = Sprites("door", 2);
-        door.GetComponent<DoorObject>().doorSound = new AudioClip { name = "door" };
-        door.AddComponent<SpriteRenderer>().sprite = doorSprites[1];
+        var doorObject = door.AddComponent<DoorObject>();
+        doorObject.doorSprite = Sprites("door", 2);
+        doorObject.doorSound = new AudioClip { name = "door" };
+        door.AddComponent<SpriteRenderer>().sprite = doorObject.doorSprite[1];
         Box(door, 3, 1, 1);
         door.AddComponent<AudioSource>();
 

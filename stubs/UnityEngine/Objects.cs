@@ -25,7 +25,7 @@ namespace UnityEngine
                 copy.gameObject = clone;
                 clone.components.Add(copy);
             }
-            foreach (var component in clone.components.ToList())
+            foreach (var component in clone.components)
             {
                 Engine.Call(component, "Awake");
             }

@@ -75,6 +75,7 @@ namespace UnityEngine
                     float o = ray.origin.Num[i], d = ray.direction.Num[i], min = box.Min[i], max = box.Max[i];
                     if (d == 0f)
                     {
+                        // Parallel to this axis: a miss unless the origin lies between the faces.
                         exit = o < min || o > max ? -1f : exit;
                         continue;
                     }
