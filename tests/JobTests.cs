@@ -133,6 +133,7 @@ public class JobTests
         Assert.Equal(90, Find("Enemy").GetComponent<EnemyVitals>().health);
         Assert.Contains("hit", log.ToString());
         Shoot(0, 5, 20);
+        Assert.Null(Find("PlayerBullet(Clone)"));
         Shoot(0, -5);
         Assert.True(Find("Door").GetComponent<DoorObject>().doorOpen);
         Shoot(5, 0);
