@@ -22,6 +22,7 @@ public PickupAbles.PickupTypes pickupType;
                     EnemyVitals EV = contact.otherCollider.GetComponent<EnemyVitals>();
                     EV.TakeDamage(PlayerShooting.GetDamage());
                     Destroy(gameObject);
+                    return;
                 }
                 else if (contact.otherCollider.tag == "WallHitBox")
                 {
@@ -57,11 +58,13 @@ public PickupAbles.PickupTypes pickupType;
                         Debug.Log("Add to yo Weapon Spreeeeaaaadddd");
 
                     }
+                    return;
                 }
                 else if (contact.otherCollider.tag == "Door")
                 {
                     contact.otherCollider.GetComponent<DoorObject>().OpenDoor(true);
                     Destroy(gameObject);
+                    return;
 
                 }
             }
@@ -74,6 +77,7 @@ public PickupAbles.PickupTypes pickupType;
                     // Enemy bullets always deal a flat 10 damage.
                     PV.TakeDamage(10);
                     Destroy(gameObject);
+                    return;
                 }
                 else if (contact.otherCollider.tag == "WallHitBox")
                 {

@@ -185,7 +185,7 @@ public class PlayerControls : MonoBehaviour
             {
                 if (contact.otherCollider.GetComponent<PickupObject>() != null)
                 {
-                    if (contact.otherCollider.GetComponent<PickupObject>().cog == false)
+                    if (contact.otherCollider.GetComponent<PickupObject>().cog == false && contact.otherCollider.GetComponent<BoxObject>().destroyed)
                     {
                         PickupObject po = contact.otherCollider.GetComponent<PickupObject>();
 
@@ -211,11 +211,11 @@ public class PlayerControls : MonoBehaviour
 
                         }
 
-                        // The upgrade is applied on every touch, even while the box is unbroken
-                        // and stays; only a broken box is removed.
+                        // Only a broken box gives its upgrade, once, and is removed.
                         if (contact.otherCollider.GetComponent<BoxObject>().destroyed == true)
                         {
                             Destroy(contact.otherCollider.gameObject);
+                            return;
                         }
                     }
                 }

@@ -31,9 +31,9 @@ public class lighting : MonoBehaviour
             
         }
 
-        if(Time.time>5)
+        if(Time.timeSinceLevelLoad>5)
         {
-            // Once Time.time passes 5 seconds this requests the next scene every frame until the
+            // Once this scene has run 5 seconds this requests the next scene every frame until the
             // load takes effect.
             GameController.NextLevelElevator();
         }

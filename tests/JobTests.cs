@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -41,6 +42,14 @@ public class JobTests
         Input.mousePosition = new Vector3(x, y, 0);
         Input.fire1Pressed = true;
         Frames(frames);
+    }
+
+    /// <summary>Hands the behaviour a collision with several contact points on one collider, as physics does for boxes.</summary>
+    private static void Collide(Component behaviour, string other, int contacts)
+    {
+        var contact = new ContactPoint { otherCollider = Find(other).GetComponent<BoxCollider>() };
+        behaviour.GetType().GetMethod("OnCollisionEnter", BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(behaviour, new object[] { new Collision { contacts = Enumerable.Repeat(contact, contacts).ToArray() } });
     }
 
     private static List<string> Played(string name) => Find(name).GetComponent<AudioSource>().played.Select(c => c.name).ToList();
@@ -139,6 +148,10 @@ public class JobTests
         Shoot(5, 0);
         Assert.Equal(40, Find("Crate2").GetComponent<BoxObject>().boxHealth);
         Assert.Null(Find("PlayerBullet(Clone)"));
+
+        Shoot(12, -12, 1);
+        Collide(Find("PlayerBullet(Clone)").GetComponent<BulletCollider>(), "Enemy", 3);
+        Assert.Equal(80, Find("Enemy").GetComponent<EnemyVitals>().health);
     }
 
     [Fact]
@@ -263,6 +276,7 @@ public class JobTests
         Frames(1);
         Assert.True(Find("GameController").GetComponent<GameController>().gearCollected);
         Assert.Null(Find("Cog"));
+        Time.time = 100;
         player.transform.position = new Vector3(-4.2f, 0.5f, -4.2f);
         Frames(1);
         Assert.Equal("Elevator2", SceneManager.GetActiveScene().name);
@@ -276,7 +290,9 @@ public class JobTests
         }
         Assert.Equal(LightType.Spot, light.type);
         Assert.Equal(10, angles.Count);
-        Frames(240);
+        Frames(239);
+        Assert.Equal("Elevator2", SceneManager.GetActiveScene().name);
+        Frames(2);
         Assert.Equal("Titlescreen", SceneManager.GetActiveScene().name);
         Assert.Contains("loading sceneElevator2", log.ToString());
     }
@@ -295,25 +311,24 @@ public class JobTests
     }
 
     [Fact]
-    public void EachUpgradeAppliesOnEveryTouchAndUnbrokenCratesStay()
+    public void EachUpgradeComesOnlyFromABrokenCrate()
     {
         Load(1);
-        var player = Find("Player");
+        var controls = Find("Player").GetComponent<PlayerControls>();
         Frames(1);
         var types = new[] { PickupAbles.PickupTypes.crate_weaponDMG, PickupAbles.PickupTypes.crate_weaponRange, PickupAbles.PickupTypes.crate_weaponSpread };
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 6; i++)
         {
-            var crate = Find("Crate" + (i + 1));
-            crate.GetComponent<PickupObject>().pickupType = types[i];
-            player.transform.position = crate.transform.position + new Vector3(-0.8f, 0, 0);
+            var crate = Find("Crate" + (i % 3 + 1));
+            crate.GetComponent<PickupObject>().pickupType = types[i % 3];
+            crate.GetComponent<BoxObject>().destroyed = i >= 3;
+            Collide(controls, crate.name, 2);
             Frames(1);
-            player.transform.position = default;
-            Frames(1);
+            Assert.Equal(i < 3, Find(crate.name) != null);
         }
         Assert.Equal(14f, PlayerShooting.GetDamage(), 3);
         Assert.Equal(2f, Find("Gun").GetComponent<PlayerShooting>().bulletLifeMultiplier);
         Assert.Equal(0.75f, PlayerShooting.bulletFireRate, 3);
-        Assert.All(new[] { "Crate1", "Crate2", "Crate3" }, name => Assert.NotNull(Find(name)));
     }
 
     [Fact]

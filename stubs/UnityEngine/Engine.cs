@@ -115,6 +115,7 @@ namespace UnityEngine.SceneManagement
                 pending = null;
                 Engine.objects.Clear();
                 active = new Scene(scenesInBuild[index].name, index);
+                Time.levelLoadTime = Time.time;
                 scenesInBuild[index].build();
             }
         }

@@ -74,6 +74,8 @@ namespace UnityEngine
         /// <summary>Seconds since the game started; the host's part may set it back.</summary>
         public static float time { get; set; }
         public static float deltaTime { get; internal set; }
+        public static float timeSinceLevelLoad => time - levelLoadTime;
+        internal static float levelLoadTime;
     }
 
     public static class Random
