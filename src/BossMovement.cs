@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class BossMovement : MonoBehaviour
 {
-    private Vector3 frometh;     //Use for the start position 
-    private Vector3 untoeth;       //Use for the end position
+    private Vector3 startPosition;     //Use for the start position 
+    private Vector3 endPosition;       //Use for the end position
 
 
     public Transform farEnd;  //Public var for the end position. 
@@ -12,9 +12,9 @@ public class BossMovement : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        frometh = transform.position;
+        startPosition = transform.position;
         // farEnd must be assigned in the inspector, or this throws.
-        untoeth = farEnd.position;
+        endPosition = farEnd.position;
     }
 
     // Update is called once per frame
@@ -22,7 +22,7 @@ public class BossMovement : MonoBehaviour
     {
         // PingPong runs 0 to 1 and back over secondsForOneLength each way, and SmoothStep eases
         // the ends; at 7 seconds a full round trip takes 14.
-        transform.position = Vector3.Lerp(frometh, untoeth, Mathf.SmoothStep(0f, 1f, Mathf.PingPong(Time.time / secondsForOneLength, 1f)));
+        transform.position = Vector3.Lerp(startPosition, endPosition, Mathf.SmoothStep(0f, 1f, Mathf.PingPong(Time.time / secondsForOneLength, 1f)));
 
     }
 }
