@@ -13,7 +13,7 @@ public class CameraControls : MonoBehaviour
         // Get the player
         if(player == null)
         {
-           player = GameObject.FindWithTag("Player").GetComponent<Transform>(); ;
+           player = GameObject.FindWithTag("Player").GetComponent<Transform>();
         }
     }
 

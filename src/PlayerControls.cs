@@ -160,7 +160,7 @@ public class PlayerControls : MonoBehaviour
             if (contact.otherCollider.tag == "Elevator")
             {
 
-                GameController game = GameObject.FindWithTag("GameController").gameObject.GetComponent<GameController>();
+                GameController game = GameObject.FindWithTag("GameController").GetComponent<GameController>();
 
                 // The elevator only advances once a Cog has been touched, which sets
                 // gearCollected.
@@ -222,7 +222,7 @@ public class PlayerControls : MonoBehaviour
             }
             else if (contact.otherCollider.tag == "Cog")
             {
-                GameController game = GameObject.FindWithTag("GameController").gameObject.GetComponent<GameController>();
+                GameController game = GameObject.FindWithTag("GameController").GetComponent<GameController>();
                 game.gearCollected = true;
                 Destroy(contact.otherCollider.gameObject);
             }

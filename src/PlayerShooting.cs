@@ -89,7 +89,7 @@ public class PlayerShooting : MonoBehaviour
     void Fire()
     {
         // Create a new Bullet
-        GameObject newBullet = Instantiate(bullet, shotSpawn.transform.position, new Quaternion(shotSpawn.transform.rotation.x, 0, 0, shotSpawn.transform.rotation.w));
+        GameObject newBullet = Instantiate(bullet, shotSpawn.position, new Quaternion(shotSpawn.rotation.x, 0, 0, shotSpawn.rotation.w));
 
         
             // The newBullet will take the spawn location as it's translate target to move forward in

@@ -39,7 +39,6 @@ namespace UnityEngine
         public bool activeSelf { get; private set; } = true;
         public string tag = "Untagged";
         public Transform transform { get; }
-        public GameObject gameObject => this;
 
         /// <summary>Host's part: the new object belongs to the current scene.</summary>
         public GameObject(string name)
