@@ -19,8 +19,7 @@ public PickupAbles.PickupTypes pickupType;
                 if (contact.otherCollider.tag == "Enemy")
                 {
                     Debug.Log("hit");
-                    EnemyVitals EV = contact.otherCollider.GetComponent<EnemyVitals>();
-                    EV.TakeDamage(PlayerShooting.GetDamage());
+                    contact.otherCollider.GetComponent<EnemyVitals>().TakeDamage(PlayerShooting.GetDamage());
                     Destroy(gameObject);
                     return;
                 }
@@ -73,9 +72,8 @@ public PickupAbles.PickupTypes pickupType;
                 if (contact.otherCollider.tag == "Player")
                 {
                     Debug.Log("hit");
-                    PlayerVitals PV = contact.otherCollider.GetComponent<PlayerVitals>();
                     // Enemy bullets always deal a flat 10 damage.
-                    PV.TakeDamage(10);
+                    contact.otherCollider.GetComponent<PlayerVitals>().TakeDamage(10);
                     Destroy(gameObject);
                     return;
                 }

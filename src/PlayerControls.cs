@@ -140,9 +140,8 @@ public class PlayerControls : MonoBehaviour
         }
 
 
-        Vector3 PlayerPosCheck = gameObject.transform.position;
         // Falling under y = -5 puts the player back at y = 5 with the same x and z.
-        if(PlayerPosCheck.y<-5.0f)
+        if(transform.position.y<-5.0f)
         {
             transform.position = new Vector3(transform.position.x, 5.0f, transform.position.z);
 
