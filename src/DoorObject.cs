@@ -33,9 +33,9 @@ public class DoorObject : MonoBehaviour
     /// true opens the door: first sprite, collider becomes a trigger so the player passes through,
     /// sound plays; false closes it with the second sprite and a solid collider.
     /// </summary>
-    public void OpenDoor(bool yes)
+    public void OpenDoor(bool open)
     {
-        if(yes)
+        if(open)
         {
             doorOpen = true;
             // doorSprite needs at least two entries.

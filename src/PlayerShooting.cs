@@ -16,7 +16,7 @@ public class PlayerShooting : MonoBehaviour
     public Sprite[] waveRays;
     public float chargeTime;
     public float flightTime;
-    private float nextFire; // Time of last Fire
+    private float timeSinceFire; // Seconds since the last shot
     public float bulletLife;
     public float bulletLifeMultiplier;
     public static float bulletDamage;
@@ -33,17 +33,17 @@ public class PlayerShooting : MonoBehaviour
     }
     void Update()
     {
-        // nextFire counts seconds since the last shot, capped just past bulletFireRate.
-        if(nextFire <= bulletFireRate)
+        // timeSinceFire counts up to just past bulletFireRate.
+        if(timeSinceFire <= bulletFireRate)
         {
-            nextFire += Time.deltaTime;
+            timeSinceFire += Time.deltaTime;
         }
 
         // Needs a fresh click and a full interval; holding the button does not autofire.
-        if (Input.GetButtonDown("Fire1")&&nextFire >= bulletFireRate)
+        if (Input.GetButtonDown("Fire1")&&timeSinceFire >= bulletFireRate)
         {
             Fire();
-            nextFire = 0;
+            timeSinceFire = 0;
             source.PlayOneShot(shootSound, 1);
 
         }
