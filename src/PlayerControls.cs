@@ -211,11 +211,8 @@ public class PlayerControls : MonoBehaviour
                         }
 
                         // Only a broken box gives its upgrade, once, and is removed.
-                        if (contact.otherCollider.GetComponent<BoxObject>().destroyed == true)
-                        {
-                            Destroy(contact.otherCollider.gameObject);
-                            return;
-                        }
+                        Destroy(contact.otherCollider.gameObject);
+                        return;
                     }
                 }
             }
